@@ -1,0 +1,67 @@
+using System.Drawing;
+
+namespace LorleFen.Ppcm.WinControls
+{
+  /// <summary>
+  /// Base for header renderers; owns the font and text brush, which Dispose releases, so neither
+  /// may be used after Dispose.
+  /// </summary>
+  abstract class PpcmDashboardBarHeaderRenderer : Ppcm.IPpcmDashboardBarHeaderRenderer
+  {
+    protected Font font;
+    protected SolidBrush brush;
+
+    public PpcmDashboardBarHeaderRenderer()
+    {
+      font = new Font("Tahoma", 8);
+      brush = new SolidBrush(Color.Black);
+    }
+
+    public virtual void Dispose()
+    {
+      brush.Dispose();
+      brush = null;
+      font.Dispose();
+      font = null;
+    }
+
+    public event HeightRequirementsChangedDelegate HeightRequirementsChanged;
+
+    public Font Font
+    {
+      get { return font; }
+      set { font = value; }
+    }
+
+    public Color TextColor
+    {
+      get { return brush.Color; }
+      set { brush = new SolidBrush(value); }
+    }
+
+    protected void OnHeightRequirementsChanged()
+    {
+      if (HeightRequirementsChanged != null)
+        HeightRequirementsChanged(this, null);
+    }
+
+    internal abstract int MinimumScreenHeightInPixels(Graphics graphics);
+
+    internal abstract void Paint(Graphics graphics, double xValue, int xPixel, Rectangle rectangle);
+
+    public double FontSize
+    {
+      get { return Font.Size; }
+      // A size change alters the header height, so listeners must be told to drop their cached
+      // height; an equal size raises nothing.
+      set
+      {
+        if (Font.Size != value)
+        {
+          Font = new Font(Font.Name, (float)value);
+          OnHeightRequirementsChanged();
+        }
+      }
+    }
+  }
+}
