@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using LorleFen.Ppcm.WinControls;
 
-namespace LorleFen.Ppcm.WinControls
+namespace LorleFen.Ppcm
 {
     /// <summary>
     /// COM-visbile interface for DashboardBarControl
@@ -11,7 +11,7 @@ namespace LorleFen.Ppcm.WinControls
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [Guid("9DACD13A-9A66-40f3-A6DB-A248C3D2C953")]
-    public interface IPpcmDashboardBarControl 
+    public interface IPpcmDashboardBarControl : IPpcmWinControl
     {
         // Setting and getting the display range
         double StartX { get; set; }

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Runtime.InteropServices;
 
-namespace LorleFen.Ppcm.WinControls
+namespace LorleFen.Ppcm
 {
     /// <summary>
     /// Provides access to a control that renders a dashboard bar.

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace LorleFen.Ppcm.WinControls
+namespace LorleFen.Ppcm
 {
     /// <summary>
     /// Defines the interface that all dashboard bar data providers must support

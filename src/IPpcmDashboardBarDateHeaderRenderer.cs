@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace LorleFen.Ppcm.WinControls
+namespace LorleFen.Ppcm
 {
     /// <summary>
     /// Defines how the row year values are displayed in the header

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace LorleFen.Ppcm.WinControls
+namespace LorleFen.Ppcm
 {
     /// <summary>
     /// Base interface that the numeric and date header renderers extend.

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using LorleFen.Ppcm.WinControls;
 
-namespace LorleFen.Ppcm.WinControls
+namespace LorleFen.Ppcm
 {
     /// <summary>
     /// Used to create PPCM COM IPpcmWinControl objects

@@ -1,7 +1,16 @@
+using System;
 using System.Drawing;
 
 namespace LorleFen.Ppcm.WinControls
 {
+  /// <summary>
+  /// These match the EventHandler signature of sender and EventArgs.
+  /// </summary>
+  internal delegate void HeightRequirementsChangedDelegate(object sender, EventArgs e);
+
+  internal delegate void PpcmDashboardBarRendererChange(object sender, EventArgs e);
+  internal delegate void PpcmDashboardBarRequiresRefresh(object sender, EventArgs e);
+
   /// <summary>
   /// Base for header renderers; owns the font and text brush, which Dispose releases, so neither
   /// may be used after Dispose.
