@@ -45,10 +45,11 @@ namespace LorleFen.Ppcm.WinControls
         Rectangle rectangle = new Rectangle(0, 0, this.Bounds.Width, this.Bounds.Height);
         using (BufferedGraphics bufferedGraphics = bufferedGraphicsContext.Allocate(graphics, rectangle))
         {
-          // The brush is created once from BackColor on first paint; later BackColor changes do
-          // not replace it.
-          if (backgroundBrush == null)
+          // The brush is made again whenever BackColor no longer matches it.
+          if (backgroundBrush == null || backgroundBrush.Color != this.BackColor)
           {
+            if (backgroundBrush != null)
+              backgroundBrush.Dispose();
             backgroundBrush = new SolidBrush(this.BackColor);
           }
 
