@@ -48,11 +48,11 @@ namespace LorleFen.Windows.Common
       // with the client width in the low 16 bits of LParam and the height in the next 16.
       if (message.Msg == WM_WINDOWPOSCHANGED && subscribers.TryGetValue((int)WindowsMessage.WM_SIZE, out handler))
       {
-        Control control = Control.FromHandle(Handle);
-        if (control != null)
+        System.Drawing.Rectangle client = new System.Drawing.Rectangle();
+        if (QWinApi.GetClientRect(Handle, ref client))
         {
           Message size = Message.Create(Handle, (int)WindowsMessage.WM_SIZE, System.IntPtr.Zero,
-            new System.IntPtr((control.ClientSize.Height << 16) | (control.ClientSize.Width & 0xFFFF)));
+            new System.IntPtr((client.Height << 16) | (client.Width & 0xFFFF)));
           handler(ref size);
         }
       }
