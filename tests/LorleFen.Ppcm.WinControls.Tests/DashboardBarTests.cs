@@ -20,6 +20,11 @@ namespace LorleFen.Ppcm.WinControls.Tests
     static readonly Color Black = Color.FromArgb(0, 0, 0);
     static readonly Color Back = Color.FromArgb(10, 20, 30);
 
+    static IPpcmDashboardBarControlCls Create(double[] yValues, double[] xValues)
+    {
+      return (IPpcmDashboardBarControlCls)((IPpcmWinControlFactory)new PpcmWinControlFactory()).CreateDashboardBarControl(yValues, xValues);
+    }
+
     /// <summary>
     /// A bar with x values 0, 1, ... and y equal to x, bands red from 0, green from 3 and blue from 5,
     /// and the whole range shown.
@@ -30,7 +35,7 @@ namespace LorleFen.Ppcm.WinControls.Tests
       for (int i = 0; i < count; i++)
         values[i] = i;
 
-      IPpcmDashboardBarControlCls bar = (IPpcmDashboardBarControlCls)((IPpcmWinControlFactory)new PpcmWinControlFactory()).CreateDashboardBarControl(values, values);
+      IPpcmDashboardBarControlCls bar = Create(values, values);
       bar.AddThreshold(0, Red);
       bar.AddThreshold(3, Green);
       bar.AddThreshold(5, Blue);
@@ -90,7 +95,7 @@ namespace LorleFen.Ppcm.WinControls.Tests
     public void CreatedBarPaintsOneColumnPerPointFromCopiedArraysAndDisposesItsHeader()
     {
       double[] values = { 0, 1, 2, 3 };
-      IPpcmDashboardBarControlCls bar = (IPpcmDashboardBarControlCls)((IPpcmWinControlFactory)new PpcmWinControlFactory()).CreateDashboardBarControl(values, values);
+      IPpcmDashboardBarControlCls bar = Create(values, values);
       values[0] = 9;
       bar.AddThreshold(0, Red);
       bar.AddThreshold(5, Blue);
@@ -119,7 +124,7 @@ namespace LorleFen.Ppcm.WinControls.Tests
     public void ThresholdsAreKeptInBothFormsAndColourByHighestStartNotAboveTheValue()
     {
       double[] values = { 0, 1, 2, 3, 4 };
-      IPpcmDashboardBarControlCls bar = (IPpcmDashboardBarControlCls)((IPpcmWinControlFactory)new PpcmWinControlFactory()).CreateDashboardBarControl(values, values);
+      IPpcmDashboardBarControlCls bar = Create(values, values);
       bar.FinishX = 4;
       ((IPpcmDashboardBarControl)bar).AddThreshold(0, Red.R, Red.G, Red.B);
       bar.AddThreshold(1.5, Green);
@@ -247,7 +252,7 @@ namespace LorleFen.Ppcm.WinControls.Tests
       for (int i = 0; i < xValues.Length; i++)
         xValues[i] = first + i;
 
-      IPpcmDashboardBarControlCls bar = (IPpcmDashboardBarControlCls)((IPpcmWinControlFactory)new PpcmWinControlFactory()).CreateDashboardBarControl(yValues, xValues);
+      IPpcmDashboardBarControlCls bar = Create(yValues, xValues);
       bar.AddThreshold(0, Red);
       bar.StartX = first;
       bar.FinishX = first + 40;
