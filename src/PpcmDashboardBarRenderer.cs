@@ -154,10 +154,11 @@ namespace LorleFen.Ppcm.WinControls
         else
         {
           // Colour comes from the band whose start is the highest not above the value; a value
-          // below every start gives null and throws.
+          // below every start gives null and leaves the column to the background.
           ThresholdColor thresholdColor = thresholds.Find(xValues[yPixel]);
-          using (Pen pen = new Pen(thresholdColor.Color))
-            graphics.DrawLine(pen, xPixel, rectangle.Top, xPixel, rectangle.Bottom);
+          if (thresholdColor != null)
+            using (Pen pen = new Pen(thresholdColor.Color))
+              graphics.DrawLine(pen, xPixel, rectangle.Top, xPixel, rectangle.Bottom);
 
           if (headerRenderer != null)
             headerRenderer.Paint(graphics, yValues[yPixel], xPixel, headerRectangle);

@@ -97,12 +97,14 @@ namespace LorleFen.Ppcm.WinControls.Tests
       double[] values = { 0, 1, 2, 3 };
       IPpcmDashboardBarControlCls bar = Create(values, values);
       values[0] = 9;
-      bar.AddThreshold(0, Red);
-      bar.AddThreshold(5, Blue);
       bar.FinishX = 3;
       bar.SetBackColor(Back.R, Back.G, Back.B);
+      Assert.Equal(new[] { Back, Back }, Columns(bar, 2));
 
-      Assert.Equal(new[] { Red, Red, Red, Red, Back }, Columns(bar, 5));
+      // A value below every band start leaves its column to the background.
+      bar.AddThreshold(1, Red);
+      bar.AddThreshold(5, Blue);
+      Assert.Equal(new[] { Back, Red, Red, Red, Back }, Columns(bar, 5));
 
       IPpcmDashboardBarHeaderRenderer header = bar.HeaderRenderer;
       bar.Control.Dispose();
