@@ -83,6 +83,7 @@ namespace LorleFen.Ppcm.WinControls
     void HeaderRendererHeightRequirementsChanged(object sender, EventArgs e)
     {
       minHeaderHeight = null;
+      RefreshRequired();
     }
 
     public IPpcmDashboardBarData BarData
@@ -162,8 +163,8 @@ namespace LorleFen.Ppcm.WinControls
     }
 
     /// <summary>
-    /// The image is redrawn only when the X range or header renderer changed, or the area grew; a
-    /// smaller area reuses the larger bitmap.
+    /// The image is redrawn only when the X range, header renderer or header height changed, or the
+    /// area grew; a smaller area reuses the larger bitmap.
     /// </summary>
     internal void Paint(Graphics graphics, Rectangle rectangle)
     {

@@ -232,6 +232,7 @@ namespace LorleFen.Ppcm.WinControls.Tests
       IPpcmDashboardBarControlCls formatted = CreateBar(10);
       IPpcmDashboardBarControlCls large = CreateBar(10);
       ((IPpcmDashboardBarNumericHeaderRenderer)formatted.HeaderRenderer).FormatString = "0000";
+      Columns(large, 1);
       large.HeaderRenderer.FontSize = 20;
 
       using (Bitmap plainBitmap = Draw(plain))
