@@ -39,13 +39,13 @@ namespace LorleFen.Ppcm.WinControls
     public Font Font
     {
       get { return font; }
-      set { font = value; }
+      set { font = value; OnHeightRequirementsChanged(); }
     }
 
     public Color TextColor
     {
       get { return brush.Color; }
-      set { brush = new SolidBrush(value); }
+      set { brush.Dispose(); brush = new SolidBrush(value); }
     }
 
     protected void OnHeightRequirementsChanged()
@@ -61,14 +61,14 @@ namespace LorleFen.Ppcm.WinControls
     public double FontSize
     {
       get { return Font.Size; }
-      // A size change alters the header height, so listeners must be told to drop their cached
-      // height; an equal size raises nothing.
+      // A size change alters the header height, so setting Font tells listeners to drop their
+      // cached height; an equal size raises nothing. The replaced font is disposed.
       set
       {
         if (Font.Size != value)
         {
-          Font = new Font(Font.Name, (float)value);
-          OnHeightRequirementsChanged();
+          using (Font oldFont = Font)
+            Font = new Font(Font.Name, (float)value);
         }
       }
     }
