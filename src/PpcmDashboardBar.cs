@@ -66,10 +66,11 @@ namespace LorleFen.Ppcm.WinControls
       set
       {
         // The old renderer is unhooked so its height events no longer reset this bar's cached
-        // header height.
+        // header height, and disposed, as the bar owns it.
         if (HeaderRenderer != null)
         {
           HeaderRenderer.HeightRequirementsChanged -= HeaderRendererHeightRequirementsChanged;
+          HeaderRenderer.Dispose();
         }
         headerRenderer = value;
         // Header height depends on the renderer and font, so it is measured again on the next
@@ -127,7 +128,7 @@ namespace LorleFen.Ppcm.WinControls
         if (minHeaderHeight != null)
         {
           dataRectangle.Offset(0, minHeaderHeight.Value + 1);
-          dataRectangle.Height -= minHeaderHeight.Value;
+          dataRectangle.Height -= minHeaderHeight.Value + 1;
           headerRectangle = new Rectangle(rectangle.Location, new Size(rectangle.Width, minHeaderHeight.Value));
         }
 
@@ -170,6 +171,8 @@ namespace LorleFen.Ppcm.WinControls
     {
       if (bufferedImage == null || !bufferedImage.Equals(StartX, FinishX, HeaderRenderer, rectangle))
       {
+        if (bufferedImage != null)
+          bufferedImage.Clear();
         bufferedImage = new BufferedImageProperties(StartX, FinishX, HeaderRenderer, rectangle);
         using (Graphics bufferedGraphics = bufferedImage.CreateGraphics())
         {
@@ -238,7 +241,7 @@ namespace LorleFen.Ppcm.WinControls
     }
 
     /// <summary>
-    /// Dropping the bitmap makes Equals fail, so the next Paint rebuilds the image.
+    /// Disposing and dropping the bitmap makes Equals fail, so the next Paint rebuilds the image.
     /// </summary>
     internal void Clear()
     {
@@ -246,6 +249,8 @@ namespace LorleFen.Ppcm.WinControls
       finishX = 0;
       headerRendererHash = 0;
       rectangle = new Rectangle(0, 0, 0, 0);
+      if (bitmap != null)
+        bitmap.Dispose();
       bitmap = null;
     }
 
