@@ -108,7 +108,7 @@ namespace LorleFen.Ppcm.WinControls
 
       double[] xValues;
       double[] yValues;
-      DashboardBar.BarData.GetData(out xValues, out yValues, DashboardBar.StartX, DashboardBar.FinishX);
+      DashboardBar.BarData.GetData(out yValues, out xValues, DashboardBar.StartX, DashboardBar.FinishX);
 
       if (yValues == null || xValues == null || yValues.Length == 0 ||
         xValues.Length == 0 || yValues.Length != xValues.Length)
@@ -117,7 +117,7 @@ namespace LorleFen.Ppcm.WinControls
       double pixelsPerXValue = this.pixelsPerXValue;
       // Pixel offset of the first gap from the first point; a negative offset is wrapped into the
       // interval, e.g. -10 with interval 7 becomes 7 + (-3) = 4.
-      double xBlockGap = (BlockGapStartX - yValues[0]) * pixelsPerXValue;
+      double xBlockGap = (BlockGapStartX - xValues[0]) * pixelsPerXValue;
       if (xBlockGap < 0)
       {
         if (BlockGapPixelWidth == 1)
@@ -133,7 +133,7 @@ namespace LorleFen.Ppcm.WinControls
       bool drawBlockGap = false;
       // Gap columns use pixels but no data, so xPixel advances every step while the data index
       // advances only on data columns.
-      for (int yPixel = 0, xPixel = 0; xPixel < rectangle.Width && yPixel < xValues.Length; )
+      for (int dataIndex = 0, xPixel = 0; xPixel < rectangle.Width && dataIndex < yValues.Length; )
       {
         if (BlockGapsVisible)
         {
@@ -155,15 +155,15 @@ namespace LorleFen.Ppcm.WinControls
         {
           // Colour comes from the band whose start is the highest not above the value; a value
           // below every start gives null and leaves the column to the background.
-          ThresholdColor thresholdColor = thresholds.Find(xValues[yPixel]);
+          ThresholdColor thresholdColor = thresholds.Find(yValues[dataIndex]);
           if (thresholdColor != null)
             using (Pen pen = new Pen(thresholdColor.Color))
               graphics.DrawLine(pen, xPixel, rectangle.Top, xPixel, rectangle.Bottom);
 
           if (headerRenderer != null)
-            headerRenderer.Paint(graphics, yValues[yPixel], xPixel, headerRectangle);
+            headerRenderer.Paint(graphics, xValues[dataIndex], xPixel, headerRectangle);
 
-          yPixel++;
+          dataIndex++;
         }
 
         xPixel++;
