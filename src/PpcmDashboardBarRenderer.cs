@@ -114,7 +114,6 @@ namespace LorleFen.Ppcm.WinControls
         xValues.Length == 0 || yValues.Length != xValues.Length)
         return;
 
-      double pixelsPerXValue = this.pixelsPerXValue;
       // Pixel offset of the first gap from the first point; a negative offset is wrapped into the
       // interval, e.g. -10 with interval 7 becomes 7 + (-3) = 4.
       double xBlockGap = (BlockGapStartX - xValues[0]) * pixelsPerXValue;
